@@ -11,7 +11,7 @@ public class camera_helper : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
     {
-		    int targetHeight = Mathf.RoundToInt((float)Screen.height/Screen.width);
+		    int targetHeight = Mathf.RoundToInt(targetWidth / (float)Screen.width * Screen.height);
             camera.orthographicSize = targetHeight/pixelsToUnits/2;
 	}
 }
