@@ -55,6 +55,7 @@ static class Program
 
 	static void Look()
 	{
+		Console.WriteLine("look: time " + Time.time.ToString("0.##"));
 		foreach (GameObject g in Host.Objects())
 		{
 			SpriteRenderer sr = g.GetComponent<SpriteRenderer>();
@@ -172,7 +173,7 @@ static class Program
 		piano_roll roll = Make("piano_roll", null, 0, -4.2f).AddComponent<piano_roll>();
 		roll.part = part;
 		roll.cam = cam;
-		Make("pianoroll", null, 35, 0.5f, 5, "pianoroll", 90, 7);
+		Make("pianoroll", cam, 0, 0.5f, 15, "pianoroll", 18, 7);
 	}
 
 	static void SelectMelodyScene()
