@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
+[Collection("engine")]
 public class SongFileTests
 {
 	[Fact]
