@@ -50,7 +50,7 @@ static class Game
 
 	public static string[] AfterLook(this string[] output, int n)
 	{
-		int start = Array.FindAll(Enumerable.Range(0, output.Length).ToArray(), i => output[i].StartsWith("look: time "))[n];
+		int start = Enumerable.Range(0, output.Length).Where(i => output[i].StartsWith("look: time ")).ElementAt(n);
 		return output.Skip(start + 1).SkipWhile(line => line.StartsWith("look: ")).TakeWhile(line => !line.StartsWith("look: time ")).ToArray();
 	}
 
