@@ -154,6 +154,10 @@ public class JobTests
 		Assert.Equal(new[] { "look: note60 note 35.5 4.34 note0 255 " }, output.Looks()[0].Lines("look: note"));
 		Assert.Equal(7, output.AfterLook(0).Lines("audio: note").Length);
 		Assert.Equal("scene: select_melody", output.Lines("scene: ").Last());
+		string[] afterDemo = Game.Play("wait 0.3\ntap obv_play\nwait 1\ntap back\nwait 0.3\ntap Children\nwait 0.1\ntap Twinkle Twinkle\nwait 1\ntap normal\nwait 12\nlook\n");
+		Assert.Equal(4, afterDemo.Looks()[0].Lines("look: random").Length);
+		Assert.Single(afterDemo.Looks()[0].Lines("look: replay "));
+		Assert.Contains("ads: Chartboost interstitial Default", afterDemo);
 	}
 
 	[Fact]

@@ -89,6 +89,8 @@ public class piano_roll : MonoBehaviour {
                 }
                 if (hit.collider.tag == "back")
                 {
+                    SongState.demo = false;
+                    SongState.demo2 = false;
                     Application.LoadLevel("select_melody");
                 }
 
