@@ -155,8 +155,9 @@ public class JobTests
 		Assert.Equal(7, output.AfterLook(0).Lines("audio: note").Length);
 		Assert.Equal("scene: select_melody", output.Lines("scene: ").Last());
 		string[] afterDemo = Game.Play("wait 0.3\ntap obv_play\nwait 1\ntap back\nwait 0.3\ntap Children\nwait 0.1\ntap Twinkle Twinkle\nwait 1\ntap normal\nwait 12\nlook\n");
-		Assert.Equal(4, afterDemo.Looks()[0].Lines("look: random").Length);
-		Assert.Single(afterDemo.Looks()[0].Lines("look: replay "));
+		string[] endPanel = afterDemo.Looks()[0];
+		Assert.Equal(4, endPanel.Lines("look: random").Length);
+		Assert.Single(endPanel.Lines("look: replay "));
 		Assert.Contains("ads: Chartboost interstitial Default", afterDemo);
 	}
 
