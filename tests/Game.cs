@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 
 static class Game
 {
@@ -23,9 +24,10 @@ static class Game
 		{
 			player.StandardInput.Write(commands);
 			player.StandardInput.Close();
-			string output = player.StandardOutput.ReadToEnd();
-			player.WaitForExit();
-			return output.Split('\n');
+			Task<string> output = player.StandardOutput.ReadToEndAsync();
+			if (!player.WaitForExit(60000))
+				player.Kill();
+			return output.Result.Split('\n');
 		}
 	}
 

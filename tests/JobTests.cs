@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -25,6 +27,20 @@ public class JobTests
 		Assert.Single(top.Lines("look: 5_ban Untagged 1002.19 1002.78 bann_5.jpg 255"));
 		Assert.Single(top.Lines("look: topgames "));
 		Assert.Equal("scene: piano", output.Lines("scene: ").Last());
+		string server = Directory.CreateTempSubdirectory().FullName, stubs = Path.Combine(Game.Root, "stubs", "server");
+		foreach (string file in Directory.GetFiles(Path.Combine(stubs, "promotion"), "*", SearchOption.AllDirectories))
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(file.Replace(stubs, server)));
+			File.Copy(file, file.Replace(stubs, server));
+		}
+		string android = Path.Combine(server, "promotion", "android");
+		File.Copy(Path.Combine(android, "adv", "adv_06.png"), Path.Combine(android, "adv", "adv_12.png"));
+		File.WriteAllText(Path.Combine(android, "config.xml"), "<games>" + string.Concat(new[] { 2, 3, 4, 5, 6, 12, 1 }.Select(id =>
+			"<game id=\"" + id + "\" ganre=\"all\" category=\"" + (id < 5 ? "new" : "top") + "\" priority=\"hi\" url=\"game" + id + "\" ban=\"" + (id == 1 ? 1 : 0) + "\"/>")) + "</games>");
+		string[] ownIds = Game.Play("wait 0.3\ntap 3_adv\ntap sp_all\nwait 0.1\ntap sp_top\nwait 0.1\nlook\n", new Uri(server).AbsoluteUri);
+		Assert.Contains("url: market://details?id=game3", ownIds);
+		Assert.Equal(6, ownIds.Looks()[0].Count(line => line.Contains("_adv ")));
+		Assert.DoesNotContain(ownIds.Looks()[0], line => line.Contains("_ban "));
 	}
 
 	[Fact]
@@ -43,7 +59,8 @@ public class JobTests
 	[Fact]
 	public void CatalogueListsNamedCategoriesAndTheirSongs()
 	{
-		List<string[]> all = Game.Play(Game.ToSongs + "wait 0.1\nlook\ntap Classical\nwait 0.1\nlook\ntap back\nwait 0.1\nlook\ntap Classical\nwait 0.1\ndrag Spring 0 3\nlook\n").Looks();
+		string[] output = Game.Play(Game.ToSongs + "wait 0.1\nlook\ntap Classical\nwait 0.1\nlook\ntap back\nwait 0.1\nlook\ntap Classical\nwait 0.1\ndrag Spring 0 3\nlook\ntap Swan Lake\nwait 0.1\n");
+		List<string[]> all = output.Looks();
 		Assert.Equal(new[] { "look: category(Clone) cat -3.7 0.27 classic.png 255 ", "look: name Untagged -3.7 -0.44 - - Classical",
 			"look: category(Clone) cat 0 0.27 kids.png 255 ", "look: name Untagged 0 -0.44 - - Children" }, all[0].Where(line => !line.Contains(" freeplay ") && !line.Contains(" exit ")));
 		string[] looks = all[1];
@@ -54,6 +71,7 @@ public class JobTests
 		Assert.Single(looks.Lines("look: icon Untagged -5.6 0.87 ode.png 255"));
 		Assert.Equal(all[0], all[2]);
 		Assert.Single(all[3].Lines("look: back back -7.8 2.9 "));
+		Assert.Equal("scene: piano", output.Lines("scene: ").Last());
 	}
 
 	[Fact]
@@ -133,8 +151,8 @@ public class JobTests
 	public void EndPanelSuggestsSongsRatesOnceReplaysAndShowsAds()
 	{
 		string[] keys = { "C5", "C5", "G5", "G5", "A5", "A5", "G5" };
-		string[] output = Game.Play(Game.ToSongs + "tap Children\nwait 0.1\ntap Twinkle Twinkle\nwait 4\n" + string.Concat(keys.Select(key => "wait 1\ntap " + key + "\n"))
-			+ "wait 4\nlook\ntap random4\ntap replay\nwait 0.1\nlook\ntap normal\nwait 10\nlook\ntap random4\nwait 0.1\nlook\n");
+		string twinkle = Game.ToSongs + "tap Children\nwait 0.1\ntap Twinkle Twinkle\nwait 4\n" + string.Concat(keys.Select(key => "wait 1\ntap " + key + "\n"));
+		string[] output = Game.Play(twinkle + "wait 4\nlook\ntap random4\ntap random4\ntap random4\ntap replay\nwait 0.1\nlook\ntap normal\nwait 10\nlook\ntap random4\nwait 0.1\nlook\n");
 		List<string[]> looks = output.Looks();
 		string[] ads = { "ads: Chartboost interstitial Default", "ads: AdMob init " + AdCounters.giad, "ads: AdMob load interstitial", "ads: AdMob show interstitial" };
 		Assert.Equal(ads, output.After("scene: piano").TakeWhile(line => !line.StartsWith("look: ")).Lines("ads: "));
@@ -145,6 +163,10 @@ public class JobTests
 		Assert.Equal(ads, output.AfterLook(1).Lines("ads: "));
 		Assert.Equal("birthday.png", looks[2].Lines("look: random4 ")[0].Split(' ')[5]);
 		Assert.Single(looks[3].Lines("look: name Untagged 41 4.1 - - Happy Birthday"));
+		string[] spring = Game.Play(twinkle + "wait 4\ntap random2\nwait 0.1\nlook\n");
+		Assert.Empty(spring.Lines("url: "));
+		Assert.Equal(new[] { "look: name Untagged 41 4.1 - - Spring", "look: note64 note 37.5 4.34 note2 255 " },
+			spring.Looks()[0].Where(line => line.StartsWith("look: name ") || line.StartsWith("look: note")));
 	}
 
 	[Fact]

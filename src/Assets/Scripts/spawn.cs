@@ -55,6 +55,8 @@ public class spawn : MonoBehaviour
 		
 		StartCoroutine(LoadBin(url));
         reset();
+        ready = false;
+        load = false;
 	}
 
 

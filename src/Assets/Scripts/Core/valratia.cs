@@ -435,13 +435,16 @@ public class valratia : MonoBehaviour
 		{
 			this.swit = true;
 			int filled = 0;
-			for (int i = 1; i < this.advgame.Length + 1; i++)
+			foreach (Transform child in base.gameObject.transform)
 			{
-				UnityEngine.Object.DestroyObject(GameObject.Find(i.ToString() + "_adv"));
-				UnityEngine.Object.DestroyObject(GameObject.Find(i.ToString() + "_ban"));
+				if (this.countOccurences("_adv", child.name) > 0 || this.countOccurences("_ban", child.name) > 0)
+				{
+					UnityEngine.Object.DestroyObject(child.gameObject);
+				}
 			}
 			int bannerId = 0;
-			while (bannerId == 0)
+			int bannerAttempts = 0;
+			while (bannerId == 0 && bannerAttempts < 1000)
 			{
 				int index = UnityEngine.Random.Range(0, this.advgame.Length);
 				if (this.countOccurences("new", this.advgame[index].Category) > 0 && this.selected == "new" && this.advgame[index].banner == 1)
@@ -480,6 +483,7 @@ public class valratia : MonoBehaviour
 				{
 					bannerId = 0;
 				}
+				bannerAttempts++;
 			}
 			this.Analytics.analytics.TrackEvent("Game - " + this.this_game.ToString(), "show baner", "id - " + bannerId.ToString(), 1);
 			int[] newGames = new int[3];
@@ -701,6 +705,7 @@ public class valratia : MonoBehaviour
 						if (this.advgame[j].id == gameIndex)
 						{
 							gameIndex = j;
+							break;
 						}
 					}
 					string url = "market://details?id=" + this.advgame[gameIndex].url;
@@ -715,6 +720,7 @@ public class valratia : MonoBehaviour
 						if (this.advgame[j].id == bannerIndex)
 						{
 							bannerIndex = j;
+							break;
 						}
 					}
 					string url2 = "market://details?id=" + this.advgame[bannerIndex].url;

@@ -31,7 +31,7 @@ public class random_song : MonoBehaviour {
                 {
                     foreach (SongState.SongInfo _song in cat.songs)
                     {
-                        if (Random.Range(0, 100) == 0)
+                        if (Random.Range(0, 100) == 0 && !select)
                         {
                             select = true;
                             url = _song.file;
@@ -54,14 +54,14 @@ public class random_song : MonoBehaviour {
                 {
                     if (_hit.collider.gameObject == gameObject)
                     {
-                        if (PlayerPrefs.GetInt("rateme") == 1)
+                        if (PlayerPrefs.GetInt("rateme") == 1 && !r)
                         {
                             SongState.loadsong(url, name, author, tempo);
                             SongState.name = name;
                             SongState.author = author;
                             Destroy(transform.parent.gameObject);
                         }
-                        if (SongState.count_played <= 1)
+                        if (!r)
                         {
                             if (PlayerPrefs.GetInt("rateme") == 0)
                             {
@@ -71,7 +71,7 @@ public class random_song : MonoBehaviour {
                                 Destroy(transform.parent.gameObject);
                             }
                         }
-                        if (SongState.count_played > 1)
+                        if (r)
                         {
                             if (PlayerPrefs.GetInt("rateme") == 0)
                             {

@@ -345,6 +345,7 @@ public class select_melody : MonoBehaviour
         {
             push = false;
             delta_o = false;
+            delta = Vector3.zero;
         }
 
 
