@@ -69,21 +69,20 @@ public class valratia : MonoBehaviour
 
 	public void LoadConfig()
 	{
-		string text = "http://valratia.example/promotion/android/";
-		RuntimePlatform runtimePlatform = this.os;
-		if (runtimePlatform != RuntimePlatform.Android)
+		string url = "http://valratia.example/promotion/android/";
+		if (this.os != RuntimePlatform.Android)
 		{
-			if (runtimePlatform == RuntimePlatform.IPhonePlayer)
+			if (this.os == RuntimePlatform.IPhonePlayer)
 			{
-				text = "http://valratia.example/promotion/ios/";
+				url = "http://valratia.example/promotion/ios/";
 			}
 		}
 		else
 		{
-			text = "http://valratia.example/promotion/android/";
+			url = "http://valratia.example/promotion/android/";
 		}
-		text += "config.xml";
-		base.StartCoroutine(this.CONFWWW(text));
+		url += "config.xml";
+		base.StartCoroutine(this.CONFWWW(url));
 	}
 
 	private IEnumerator CONFWWW(string url)
@@ -152,28 +151,27 @@ public class valratia : MonoBehaviour
 
 	private void LoadADV(int id_game, GameObject g)
 	{
-		string str = "http://valratia.example/promotion/android/adv/";
-		RuntimePlatform runtimePlatform = this.os;
-		if (runtimePlatform != RuntimePlatform.Android)
+		string url = "http://valratia.example/promotion/android/adv/";
+		if (this.os != RuntimePlatform.Android)
 		{
-			if (runtimePlatform == RuntimePlatform.IPhonePlayer)
+			if (this.os == RuntimePlatform.IPhonePlayer)
 			{
-				str = "http://valratia.example/promotion/ios/adv/";
+				url = "http://valratia.example/promotion/ios/adv/";
 			}
 		}
 		else
 		{
-			str = "http://valratia.example/promotion/android/adv/";
+			url = "http://valratia.example/promotion/android/adv/";
 		}
 		if (id_game < 10)
 		{
-			str = str + "adv_0" + id_game.ToString() + ".png";
+			url = url + "adv_0" + id_game.ToString() + ".png";
 		}
 		if (id_game > 9)
 		{
-			str = str + "adv_" + id_game.ToString() + ".png";
+			url = url + "adv_" + id_game.ToString() + ".png";
 		}
-		base.StartCoroutine(this.ADVWWW(str, g, id_game));
+		base.StartCoroutine(this.ADVWWW(url, g, id_game));
 	}
 
 	private IEnumerator ADVWWW(string url, GameObject g, int id_game)
@@ -205,28 +203,27 @@ public class valratia : MonoBehaviour
 
 	private void LoadBanADV(int id_game, GameObject g)
 	{
-		string str = "http://valratia.example/promotion/android/banners/";
-		RuntimePlatform runtimePlatform = this.os;
-		if (runtimePlatform != RuntimePlatform.Android)
+		string url = "http://valratia.example/promotion/android/banners/";
+		if (this.os != RuntimePlatform.Android)
 		{
-			if (runtimePlatform == RuntimePlatform.IPhonePlayer)
+			if (this.os == RuntimePlatform.IPhonePlayer)
 			{
-				str = "http://valratia.example/promotion/ios/banners/";
+				url = "http://valratia.example/promotion/ios/banners/";
 			}
 		}
 		else
 		{
-			str = "http://valratia.example/promotion/android/banners/";
+			url = "http://valratia.example/promotion/android/banners/";
 		}
 		if (id_game < 10)
 		{
-			str = str + "bann_0" + id_game.ToString() + ".jpg";
+			url = url + "bann_0" + id_game.ToString() + ".jpg";
 		}
 		if (id_game > 9)
 		{
-			str = str + "bann_" + id_game.ToString() + ".jpg";
+			url = url + "bann_" + id_game.ToString() + ".jpg";
 		}
-		base.StartCoroutine(this.ADVBANWWW(str, g, id_game));
+		base.StartCoroutine(this.ADVBANWWW(url, g, id_game));
 	}
 
 	private IEnumerator ADVBANWWW(string url, GameObject g, int id_game)
@@ -290,12 +287,7 @@ public class valratia : MonoBehaviour
 
 	private bool IsConfig()
 	{
-		bool result = false;
-		if (this.advgame != null)
-		{
-			result = true;
-		}
-		return result;
+		return this.advgame != null;
 	}
 
 	private void Awake()
@@ -612,11 +604,10 @@ public class valratia : MonoBehaviour
 				}
 				GameObject banner = UnityEngine.Object.Instantiate(this.AdvBannerPrefab, position, default(Quaternion)) as GameObject;
 				banner.transform.localScale = new Vector3(scale, scale, scale);
-				int id = bannerId;
 				banner.transform.parent = base.gameObject.transform;
 				banner.transform.localPosition = position;
-				banner.name = id.ToString() + "_ban";
-				this.LoadBanADV(id, banner);
+				banner.name = bannerId.ToString() + "_ban";
+				this.LoadBanADV(bannerId, banner);
 			}
 			for (int n = 0; n < 3; n++)
 			{
@@ -723,9 +714,9 @@ public class valratia : MonoBehaviour
 							break;
 						}
 					}
-					string url2 = "market://details?id=" + this.advgame[bannerIndex].url;
+					string url = "market://details?id=" + this.advgame[bannerIndex].url;
 					this.Analytics.analytics.TrackEvent("Game - " + this.this_game.ToString(), "click banner", "id - " + this.advgame[bannerIndex].id, 1);
-					Application.OpenURL(url2);
+					Application.OpenURL(url);
 				}
 				if (this.hit.transform.name == "obv_fb")
 				{
