@@ -44,7 +44,7 @@ public class valratia : MonoBehaviour
 
 	public CGoogleAnalytics Analytics;
 
-	public valratia.advgames[] advgame;
+	public advgames[] advgame;
 
 	private bool first_load;
 
@@ -104,7 +104,7 @@ public class valratia : MonoBehaviour
 			xmlReader.XmlResolver = null;
 			if (countgame > 0)
 			{
-				this.advgame = new valratia.advgames[countgame];
+				this.advgame = new advgames[countgame];
 				int i = 0;
 				while (xmlReader.Read())
 				{
@@ -141,7 +141,6 @@ public class valratia : MonoBehaviour
 				}
 			}
 		}
-		yield break;
 	}
 
 	private int countOccurences(string needle, string haystack)
@@ -184,7 +183,7 @@ public class valratia : MonoBehaviour
 		}
 		if (www.error == null)
 		{
-			Sprite spr = Sprite.Create(www.texture, new Rect(0f, 0f, (float)www.texture.width, (float)www.texture.height), new Vector2(0.5f, 0.5f));
+			Sprite spr = Sprite.Create(www.texture, new Rect(0f, 0f, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
 			spr.name = "adv_" + id_game.ToString() + ".png";
 			if (g != null)
 			{
@@ -198,7 +197,6 @@ public class valratia : MonoBehaviour
 				}
 			}
 		}
-		yield break;
 	}
 
 	private void LoadBanADV(int id_game, GameObject g)
@@ -236,7 +234,7 @@ public class valratia : MonoBehaviour
 		}
 		if (www.error == null)
 		{
-			Sprite spr = Sprite.Create(www.texture, new Rect(0f, 0f, (float)www.texture.width, (float)www.texture.height), new Vector2(0.5f, 0.5f));
+			Sprite spr = Sprite.Create(www.texture, new Rect(0f, 0f, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
 			spr.name = "bann_" + id_game.ToString() + ".jpg";
 			if (g != null)
 			{
@@ -282,7 +280,6 @@ public class valratia : MonoBehaviour
 				}
 			}
 		}
-		yield break;
 	}
 
 	private bool IsConfig()
@@ -616,12 +613,12 @@ public class valratia : MonoBehaviour
 				if (this.scro == ScreenOrientation.Portrait || this.scro == ScreenOrientation.PortraitUpsideDown)
 				{
 					scale = Camera.main.orthographicSize * 0.8f / 5.28f;
-					position = new Vector3((float)n * 1.4f - 1.9f, 1.2f, 0f);
+					position = new Vector3(n * 1.4f - 1.9f, 1.2f, 0f);
 				}
 				if (this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeRight)
 				{
 					scale = Camera.main.orthographicSize * 1.18f / 5.28f;
-					position = new Vector3((float)n * 1.7f - 0.4f, -0.3f, 0f);
+					position = new Vector3(n * 1.7f - 0.4f, -0.3f, 0f);
 				}
 				GameObject thumbnail = UnityEngine.Object.Instantiate(this.AdvThumbnailPrefab, position, default(Quaternion)) as GameObject;
 				thumbnail.transform.localScale = new Vector3(scale, scale, scale);
@@ -638,12 +635,12 @@ public class valratia : MonoBehaviour
 				if (this.scro == ScreenOrientation.Portrait || this.scro == ScreenOrientation.PortraitUpsideDown)
 				{
 					scale = Camera.main.orthographicSize * 0.8f / 5.28f;
-					position = new Vector3((float)n * 1.4f - 1.9f, -0.5f, 0f);
+					position = new Vector3(n * 1.4f - 1.9f, -0.5f, 0f);
 				}
 				if (this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeRight)
 				{
 					scale = Camera.main.orthographicSize * 1.18f / 5.28f;
-					position = new Vector3((float)n * 1.7f - 0.4f, -1.46f, 0f);
+					position = new Vector3(n * 1.7f - 0.4f, -1.46f, 0f);
 				}
 				GameObject thumbnail = UnityEngine.Object.Instantiate(this.AdvThumbnailPrefab, position, default(Quaternion)) as GameObject;
 				thumbnail.transform.localScale = new Vector3(scale, scale, scale);
