@@ -1,7 +1,7 @@
 // Stand-in for Unity's screen, input and orthographic camera: the host sets the mouse between frames.
 namespace UnityEngine
 {
-	public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
+	public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, Landscape = LandscapeLeft }
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 

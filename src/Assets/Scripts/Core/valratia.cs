@@ -299,7 +299,7 @@ public class valratia : MonoBehaviour
 		{
 			this.Port.SetActive(true);
 		}
-		if (this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeRight)
+		if (this.scro == ScreenOrientation.Landscape || this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeRight)
 		{
 			this.Lands.SetActive(true);
 		}
@@ -314,7 +314,7 @@ public class valratia : MonoBehaviour
 			float scale = Camera.main.orthographicSize / 5.28f;
 			base.gameObject.transform.localScale = new Vector3(scale, scale, scale);
 		}
-		if (this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeRight)
+		if (this.scro == ScreenOrientation.Landscape || this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeRight)
 		{
 			this.Lands.SetActive(true);
 			this.Port.SetActive(false);
@@ -376,7 +376,7 @@ public class valratia : MonoBehaviour
 				float scale = Camera.main.orthographicSize / 5.28f;
 				base.gameObject.transform.localScale = new Vector3(scale, scale, scale);
 			}
-			if (this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeRight)
+			if (this.scro == ScreenOrientation.Landscape || this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeRight)
 			{
 				this.Lands.SetActive(true);
 				this.Port.SetActive(false);
@@ -594,7 +594,7 @@ public class valratia : MonoBehaviour
 					scale = Camera.main.orthographicSize / 5.28f;
 					position = new Vector3(-0.5f, 3.2f, 0f);
 				}
-				if (this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeRight)
+				if (this.scro == ScreenOrientation.Landscape || this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeRight)
 				{
 					scale = Camera.main.orthographicSize * 2.2f / 5.28f;
 					position = new Vector3(1.3f, 1.65f, 0f);
@@ -615,7 +615,7 @@ public class valratia : MonoBehaviour
 					scale = Camera.main.orthographicSize * 0.8f / 5.28f;
 					position = new Vector3(n * 1.4f - 1.9f, 1.2f, 0f);
 				}
-				if (this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeRight)
+				if (this.scro == ScreenOrientation.Landscape || this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeRight)
 				{
 					scale = Camera.main.orthographicSize * 1.18f / 5.28f;
 					position = new Vector3(n * 1.7f - 0.4f, -0.3f, 0f);
@@ -637,7 +637,7 @@ public class valratia : MonoBehaviour
 					scale = Camera.main.orthographicSize * 0.8f / 5.28f;
 					position = new Vector3(n * 1.4f - 1.9f, -0.5f, 0f);
 				}
-				if (this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeRight)
+				if (this.scro == ScreenOrientation.Landscape || this.scro == ScreenOrientation.LandscapeLeft || this.scro == ScreenOrientation.LandscapeRight)
 				{
 					scale = Camera.main.orthographicSize * 1.18f / 5.28f;
 					position = new Vector3(n * 1.7f - 0.4f, -1.46f, 0f);
